@@ -1,0 +1,305 @@
+using Microsoft.Office.Interop.Outlook;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Threading;
+using System.Web;
+using System.Windows.Forms;
+using Application = Microsoft.Office.Interop.Outlook.Application;
+using Encoding = System.Text.Encoding;
+using Newtonsoft.Json.Linq;
+
+namespace Talnoren
+{
+    class TalnoRenUploadCtrl
+    {
+        #region variables
+        protected ISFtp sftp;
+        protected StringGenerator stringGenerator;
+        protected MailItem mailItem;
+        protected SendConfigurationData SendCfgData;
+        protected readonly Dictionary<Attachment, AttachmentInfo> attachmentInfoList = new Dictionary<Attachment, AttachmentInfo>();
+        protected CancellationTokenSource cancellationSource = new CancellationTokenSource();
+        protected class AttachmentInfo
+        {
+            public string FileName;
+            public string RemoteFileName;
+            public string FilePath;
+            public string Checksum;
+            public int uploadId;
+
+            public string OriginalFileName;
+        }
+
+        #endregion
+
+        public TalnoRenUploadCtrl()
+        {
+        }
+
+        public void SetSFtp(ISFtp __sftp)
+        {
+            sftp = __sftp;
+        }
+        public void SetStringGenerator(StringGenerator __stringGenerator)
+        {
+            stringGenerator = __stringGenerator;
+        }
+
+        public void SetMailItem(MailItem __mailItem)
+        {
+            mailItem = __mailItem;
+        }
+
+        #region static methods
+        protected static SendConfigurationData GlobalSendCfgData = null;
+
+        public static UploadChoice PrintSendConfiguration()
+        {
+            using (BracketLog PrintSendlog = new BracketLog("Talnoren::TalnoRenUploadCtrl::PrintSendConfiguration"))
+            {
+                UploadChoice response = UploadChoice.NEW_UPLOAD;
+                try
+                {
+                    var sendWindow = new SendUserControl();
+                    sendWindow.UpdateTexts();
+                    Util.DecorateAndShowWithoutFooter(sendWindow);
+                    response = sendWindow.UserChoice();
+                    GlobalSendCfgData = sendWindow.GetSendConfigurationData();
+                }
+                catch (System.Exception e)
+                {
+                    Util.WriteExceptionLog(e);
+                }
+                return response;
+            }
+        }
+
+        #endregion
+
+        public void PrintFooterPreview()
+        {
+            using (BracketLog PrfooterLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::PrintFooterPreview"))
+            {
+                try
+                {
+                    var cfg = SendCfgData ?? GlobalSendCfgData;
+                    var date = DateTime.Now.AddDays(cfg.SendLifetime);
+
+                    string preview = getFooterTexts(Util.GetSenderEmailAddressFrom(mailItem), date.ToString("dd/MM/yyyy"), mailItem.Attachments);
+                    var pvUc = new SendConfirmationUserControl();
+                    pvUc.UpdateTexts();
+                    pvUc.SetPreviewContent(preview);
+                    Util.DecorateAndShow(pvUc);
+                    var cancel = pvUc.IsAccepted() == false;
+                    if (cancel)
+                    {
+                        cancellationSource.Cancel();
+                    }
+                }
+                catch (System.Exception e)
+                {
+                    cancellationSource.Cancel();
+                    Util.WriteExceptionLog(e);
+                }
+            }
+        }
+
+        protected int GetUploadId(AttachmentInfo __attInfo)
+        {
+            using (BracketLog GetUploadIdLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::GetUploadId"))
+            {
+                JObject jsonResponse;
+                Util.WriteLog(__attInfo.FileName, "FileName");
+                var request = Util.CreateHttp(GlobalVariable.Domain + "uploadFileSftp");
+                IDbCtrl dbCtrl = GlobalVariable.DbCtrl;
+                string outlookShortName = __attInfo.FileName;
+                if (LinkFileService.IsLinkFile(outlookShortName))
+                {
+                    outlookShortName = Path.GetFileName(__attInfo.FilePath);
+                }
+
+
+                request.Method = "POST";
+                request.ContentType = "application/x-www-form-urlencoded";
+                request.Headers.Add("Authorization", dbCtrl.GetToken());
+                SendConfigurationData cfgData = SendCfgData;
+                var requestStrBuilder = new Util.RequestParam();
+                requestStrBuilder
+                    .AddParam("id_client", dbCtrl.GetClientId())
+                    .AddParam("id_user", dbCtrl.GetUserId())
+                    .AddParam("uploaded_file", __attInfo.RemoteFileName)
+                    .AddParam("filename", outlookShortName)
+                    .AddParam("crypted", cfgData.IsFilesLocked ? 1 : 0)
+                    .AddParam("nb_jour", cfgData.Availablity)
+                    .AddParam("checksum", __attInfo.Checksum)
+                    ;
+                requestStrBuilder.RenderTo(request);
+                jsonResponse = Util.JsonResponseOf(request);
+                if (jsonResponse.ContainsKey("result"))
+                {
+                    jsonResponse = jsonResponse.GetValue("result").ToObject<JObject>();
+                }
+
+                int ret = jsonResponse.GetValue("fileId").ToObject<int>();
+                if (jsonResponse.ContainsKey("token_user"))
+                {
+                    var token = jsonResponse.GetValue("token_user").ToString();
+                    GlobalVariable.DbCtrl.SetToken(token);
+                }
+
+
+                Util.WriteLog("End " + __attInfo.FileName, "GetUploadId");
+                return ret;
+            }
+        }
+
+        protected string GetGlobalLink()
+        {
+            using (BracketLog GLinkLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::GetGlobalLink"))
+            {
+                JObject jsonResponse;
+                List<string> list_destinataires = new List<string>();
+                List<string> list_idFiles = new List<string>();
+
+                foreach (AttachmentInfo attInfo in attachmentInfoList.Values)
+                {
+                    list_idFiles.Add(attInfo.uploadId.ToString());
+                }
+
+                foreach (Recipient recipient in mailItem.Recipients)
+                {
+                    list_destinataires.AddRange(Util.GetEmailListFromRecipient(recipient));
+                }
+
+                string idFiles = string.Join(";", list_idFiles.ToArray()); ;
+                string listDestinataires = string.Join(";", list_destinataires.ToArray());
+
+                var request = Util.CreateHttp(GlobalVariable.Domain + "envoiOutlookSftp");
+                request.Method = "POST";
+                request.ContentType = "application/x-www-form-urlencoded";
+                request.Headers.Add("Authorization", GlobalVariable.DbCtrl.GetToken());
+                SendConfigurationData cfgData = SendCfgData;
+                int OptionAutoDelete = cfgData.NeedDeleteFilesAfterDownload ? 1 : 0;
+                int OptionAccuse = cfgData.NeedDowloadFeedback ? 1 : 0;
+                int LifeTime = cfgData.SendLifetime;
+                int Duration = cfgData.Availablity;
+
+                var requestStrBuilder = new Util.RequestParam()
+                    .AddParam("duree", Duration.ToString())
+                    .AddParam("listIdNewFile", idFiles)
+                    .AddParam("listeDestinataires", listDestinataires)
+                    .AddParam("sendingLifetime", LifeTime.ToString())
+                    .AddParam("idPlatform", "2")
+                    .AddParam("optionAccuse", OptionAccuse.ToString())
+                    .AddParam("optionAutoDelete", OptionAutoDelete.ToString())
+                ;
+
+                int optCryptage = SendCfgData.IsFilesLocked ? 1 : 0;
+                requestStrBuilder.AddParam("optionCryptage", optCryptage.ToString());
+
+                {
+                    SendConfigurationData sendCfgData = SendCfgData;
+                    if (sendCfgData.IsFilesLocked)
+                    {
+                        requestStrBuilder.AddParam("encryptPassword", sendCfgData.FilesLockKey);
+                    }
+                }
+                int optPass = SendCfgData.IsSendLocked ? 1 : 0;
+                requestStrBuilder.AddParam("optionPassword", optPass.ToString());
+                {
+                    SendConfigurationData sendCfgData = SendCfgData;
+                    if (sendCfgData.IsSendLocked)
+                    {
+                        requestStrBuilder.AddParam("password", sendCfgData.SendLockKey);
+                    }
+                }
+
+                requestStrBuilder.RenderTo(request);
+
+                jsonResponse = Util.JsonResponseOf(request);
+                if (jsonResponse.ContainsKey("result"))
+                {
+                    jsonResponse = jsonResponse.GetValue("result").ToObject<JObject>();
+                }
+
+
+                string ret = jsonResponse.GetValue("url_dl").ToString();
+
+                if (jsonResponse.ContainsKey("token_user"))
+                {
+                    var token = jsonResponse.GetValue("token_user").ToString();
+                    GlobalVariable.DbCtrl.SetToken(token);
+                }
+
+                return ret;
+            }
+        }
+
+        protected string getFooterTexts(string __senderAddress, string __expiredDate, Attachments __attachments)
+        {
+            using (BracketLog StrFooterHtmlLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::getFooterTexts"))
+            {
+                stringGenerator.Reset();
+
+                int count = 0;
+                foreach (Attachment att in __attachments)
+                {
+                    if (Util.IsEmbeddedAttachment(att))
+                    {
+                        continue;
+                    }
+                    string attName = att.FileName;
+                    if (LinkFileService.IsLinkFile(att))
+                    {
+                        attName = Path.GetFileName(LinkFileService.originalPathFrom(att));
+                    }
+
+                    stringGenerator.AddLink("", attName);
+                    count++;
+                }
+
+                string mailCtn = ((count > 1) ? StaticText.MailContentFormatForSeveralAttachments : StaticText.MailContentFormatForOneAttachment);
+                string ctnFormated = string.Format(mailCtn, count, __senderAddress, __expiredDate) + stringGenerator.GenerateString();
+                return ctnFormated;
+            }
+        }
+
+
+        protected string getFooterHtmlTexts(string __senderAddress, string __expiredDate, Attachments __attachments)
+        {
+            using (BracketLog StrFooterHtmlLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::getFooterHtmlTexts"))
+            {
+                stringGenerator.Reset();
+
+                foreach (AttachmentInfo attInfo in attachmentInfoList.Values)
+                {
+                    attInfo.uploadId = GetUploadId(attInfo);
+                }
+
+
+                stringGenerator.uploadLink = GetGlobalLink();
+
+                foreach (AttachmentInfo attInfo in attachmentInfoList.Values)
+                {
+                    stringGenerator.AddLink(stringGenerator.uploadLink, attInfo.OriginalFileName);
+                }
+
+
+                int count = attachmentInfoList.Values.Count;
+                string mailCtr = (count > 1) ? StaticText.MailContentFormatForSeveralAttachments : StaticText.MailContentFormatForOneAttachment;
+                string ctn = string.Format(mailCtr, count, __senderAddress, __expiredDate);
+                string tab = "<br>";
+                ctn = tab + ctn + tab;
+                ctn = StringGenerator.getHtmlParagraph(ctn) + stringGenerator.GenerateHtml();
+
+                //add introducer line
+                string ret = ctn + StringGenerator.getHtmlParagraph(string.Format(StaticText.MailContentFormatForIntroducer, __senderAddress));
+
+                return ret;
+            }
+        }
+    }
+}
