@@ -4,7 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Security.Cryptography;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Web;
 using System.Windows.Forms;
 using Application = Microsoft.Office.Interop.Outlook.Application;
@@ -104,6 +106,98 @@ namespace Talnoren
                     cancellationSource.Cancel();
                     Util.WriteExceptionLog(e);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Uploads the mail's attachments (a link file's target in its place) while the preview is
+        /// shown. Once the user accepts and the upload has finished, the links go at the top of the
+        /// mail, the attachments are removed and the mail is sent. A refused preview cancels the
+        /// upload, and the mail is not sent.
+        /// </summary>
+        public void UploadAndSend()
+        {
+            using (BracketLog UploadLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::UploadAndSend"))
+            {
+                SendCfgData = GlobalSendCfgData;
+                IDbCtrl dbCtrl = GlobalVariable.DbCtrl;
+                string remoteDirectory = "/upload/" + dbCtrl.GetClientId() + "/" + dbCtrl.GetUserId();
+                foreach (Attachment att in mailItem.Attachments)
+                {
+                    if (Util.IsEmbeddedAttachment(att))
+                    {
+                        continue;
+                    }
+                    var attInfo = new AttachmentInfo();
+                    attInfo.FileName = att.FileName;
+                    if (LinkFileService.IsLinkFile(att))
+                    {
+                        attInfo.FilePath = LinkFileService.targetPathFrom(att);
+                        attInfo.OriginalFileName = Path.GetFileName(LinkFileService.originalPathFrom(att));
+                    }
+                    else
+                    {
+                        attInfo.FilePath = Path.Combine(GlobalVariable.LocalTempPath, att.FileName);
+                        att.SaveAsFile(attInfo.FilePath);
+                        attInfo.OriginalFileName = att.FileName;
+                    }
+                    attInfo.RemoteFileName = remoteDirectory + "/" + Guid.NewGuid().ToString("N") + Path.GetExtension(attInfo.FilePath);
+                    attachmentInfoList.Add(att, attInfo);
+                }
+
+                sftp.SetCancellationToken(cancellationSource.Token);
+                Task upload = Task.Run(() => UploadAttachments(remoteDirectory));
+                PrintFooterPreview();
+                if (cancellationSource.IsCancellationRequested)
+                {
+                    Util.WriteLog("Send cancelled", "UploadAndSend");
+                    return;
+                }
+                upload.GetAwaiter().GetResult();
+
+                string expiredDate = DateTime.Now.AddDays(SendCfgData.SendLifetime).ToString("dd/MM/yyyy");
+                string footer = getFooterHtmlTexts(Util.GetSenderEmailAddressFrom(mailItem), expiredDate, mailItem.Attachments);
+                string body = mailItem.HTMLBody;
+                int bodyTag = body.IndexOf("<body", StringComparison.OrdinalIgnoreCase);
+                mailItem.HTMLBody = body.Insert(bodyTag < 0 ? 0 : body.IndexOf('>', bodyTag) + 1, footer);
+                foreach (Attachment att in attachmentInfoList.Keys)
+                {
+                    att.Delete();
+                }
+                mailItem.Send();
+            }
+        }
+
+        protected void UploadAttachments(string __remoteDirectory)
+        {
+            sftp.Connect();
+            try
+            {
+                sftp.CreateRemoteDirectoryIfNotExist(__remoteDirectory);
+                foreach (AttachmentInfo attInfo in attachmentInfoList.Values)
+                {
+                    string filePath = attInfo.FilePath;
+                    if (SendCfgData.IsFilesLocked)
+                    {
+                        filePath = Path.Combine(GlobalVariable.LocalTempPath, Path.GetFileName(attInfo.FilePath) + ".enc");
+                        new FileCrypt(filePath, attInfo.FilePath, SendCfgData.FilesLockKey).runWithOpenssl();
+                    }
+                    attInfo.Checksum = ChecksumOf(filePath);
+                    sftp.UploadFile(filePath, attInfo.RemoteFileName);
+                }
+            }
+            finally
+            {
+                sftp.Disconnect();
+            }
+        }
+
+        protected static string ChecksumOf(string __filePath)
+        {
+            using (MD5 md5 = MD5.Create())
+            using (FileStream stream = File.OpenRead(__filePath))
+            {
+                return BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToLowerInvariant();
             }
         }
 
