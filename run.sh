@@ -11,15 +11,15 @@ fi
 export TALNOREN_SERVICE_HOST=127.0.0.1
 case "${1:-}" in
   start)
-    dotnet build -v q -nologo stubs/Host >/dev/null
-    dotnet build -v q -nologo stubs/Service >/dev/null
+    dotnet build -nologo -v q -clp:ErrorsOnly stubs/Host
+    dotnet build -nologo -v q -clp:ErrorsOnly stubs/Service
     bash stubs/services.sh
     trap 'bash stubs/services.sh stop' EXIT
     xvfb-run -a mono stubs/Host/bin/Debug/net48/OutlookStandIn.exe
     ;;
   test)
-    dotnet build -v q -nologo tests >/dev/null
-    dotnet build -v q -nologo stubs/Service >/dev/null
+    dotnet build -nologo -v q -clp:ErrorsOnly tests
+    dotnet build -nologo -v q -clp:ErrorsOnly stubs/Service
     bash stubs/services.sh
     trap 'bash stubs/services.sh stop' EXIT
     xvfb-run -a dotnet test --no-build tests

@@ -33,6 +33,15 @@ namespace Talnoren.Tests
             return Outlook.Service(Regex.Match(outbox, "href=\"([^\"]+)\"").Groups[1].Value);
         }
 
+        /// <summary>In the opened options, asks for encryption, then sends with the key typed twice.</summary>
+        static string SendEncrypted(Outlook outlook, string key, string confirmation)
+        {
+            outlook.Do("choose encryptionComboBox Oui");
+            outlook.Do("type keyTextBox " + key);
+            outlook.Do("type keyConfirmationTextBox " + confirmation);
+            return outlook.Do("press Envoyer avec TalnoRen");
+        }
+
         static string Md5(string path)
         {
             using (MD5 md5 = MD5.Create())
@@ -46,7 +55,8 @@ namespace Talnoren.Tests
             using (Outlook outlook = MailPastTheThreshold(out first, out second))
             {
                 Assert.Contains("<Envoyer avec TalnoRen>", outlook.Do("send"));
-                string preview = outlook.Do("press Envoyer avec TalnoRen");
+                outlook.Do("press Envoyer avec TalnoRen");
+                string preview = outlook.Do("dialog");
                 Assert.Contains("utilisateur@localhost vous a envoyé 2 fichiers par TalnoRen", preview);
                 outlook.Do("press Valider");
 
@@ -134,10 +144,7 @@ namespace Talnoren.Tests
             {
                 outlook.Do("send");
                 outlook.Do(Options);
-                outlook.Do("choose encryptionComboBox Oui");
-                outlook.Do("type keyTextBox cle-secrete");
-                outlook.Do("type keyConfirmationTextBox cle-secrete");
-                outlook.Do("press Envoyer avec TalnoRen");
+                SendEncrypted(outlook, "cle-secrete", "cle-secrete");
                 outlook.Do("press Valider");
 
                 JObject send = RecordedSend(outlook.Do("outbox"));
@@ -158,14 +165,9 @@ namespace Talnoren.Tests
             {
                 outlook.Do("send");
                 outlook.Do(Options);
-                outlook.Do("choose encryptionComboBox Oui");
-                outlook.Do("type keyTextBox cle-secrete");
-                outlook.Do("type keyConfirmationTextBox autre-cle");
-                Assert.Contains("Mot de passe de chiffrement des fichiers différent", outlook.Do("press Envoyer avec TalnoRen"));
+                Assert.Contains("Mot de passe de chiffrement des fichiers différent", SendEncrypted(outlook, "cle-secrete", "autre-cle"));
                 outlook.Do("press OK");
-                outlook.Do("type keyTextBox court");
-                outlook.Do("type keyConfirmationTextBox court");
-                Assert.Contains("trop court", outlook.Do("press Envoyer avec TalnoRen"));
+                Assert.Contains("trop court", SendEncrypted(outlook, "court", "court"));
                 Assert.Contains("<Envoyer avec TalnoRen>", outlook.Do("press OK"));
             }
         }

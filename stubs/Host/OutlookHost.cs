@@ -77,7 +77,9 @@ namespace OutlookStandIn
             switch (words[0])
             {
                 case "ribbon": return OnUi(Ribbon);
-                case "click": return Perform(mainWindow, () => Components<ADXRibbonButton>().First(b => b.Visible && b.Caption == argument).PerformClick());
+                case "click":
+                    ADXRibbonButton button = Components<ADXRibbonButton>().FirstOrDefault(b => b.Visible && b.Caption == argument);
+                    return button == null ? "No visible button " + argument + " in the ribbon.\n" : Perform(mainWindow, button.PerformClick);
                 case "new": return OnUi(() => { mail = (MailItem)App.CreateItem(OlItemType.olMailItem); mail.Display(); return DescribeMail(mail); });
                 case "to": return OnUi(() => { foreach (string address in argument.Split(';', ',')) mail.Recipients.Add(address.Trim()); return DescribeMail(mail); });
                 case "subject": return OnUi(() => { mail.Subject = argument; return DescribeMail(mail); });
@@ -204,7 +206,7 @@ namespace OutlookStandIn
 
         string OnDialog(Action<Form> action)
         {
-            Form form = TopDialog();
+            Form form = WaitForDialog(5000) ? TopDialog() : null;
             return form == null ? "No dialog is open.\n" : Perform(form, () => action(form));
         }
 
