@@ -187,7 +187,7 @@ namespace OutlookStandIn
 
         #region Dialogs
 
-        static Form TopDialog(Form mainWindow)
+        Form TopDialog()
         {
             try
             {
@@ -197,11 +197,6 @@ namespace OutlookStandIn
             {
                 return null; // the list changed while read: the next look sees it
             }
-        }
-
-        Form TopDialog()
-        {
-            return TopDialog(mainWindow);
         }
 
         string OnDialog(Action<Form> action)
