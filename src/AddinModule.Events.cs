@@ -63,10 +63,11 @@ namespace Talnoren
         {
             using (BracketLog log = new BracketLog("Talnoren::AddinModule::outlookEvents_InspectorActivate"))
             {
-                // Only a mail being written takes dropped files.
+                // Only a mail being written takes dropped files, and only while signed in: signed
+                // out, Outlook's own drop runs.
                 Inspector outlookInspector = inspector as Inspector;
                 MailItem mailItem = outlookInspector.CurrentItem as MailItem;
-                if (mailItem != null && mailItem.Sent == false)
+                if (mailItem != null && mailItem.Sent == false && GlobalVariable.DbCtrl.IsSigned())
                     DragDropCtrl.Instance.RegisterInspector(outlookInspector);
             }
         }

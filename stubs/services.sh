@@ -2,7 +2,8 @@
 # Starts the servers the add-in talks to, on 127.0.0.1 (run as root; the project must be built):
 # - SFTP: Debian's OpenSSH, port 2222, user talnoren (password talnoren) chrooted in $TALNOREN_SFTP_ROOT,
 #   files going to its folder upload/;
-# - the TalnoRen web-service stand-in (stubs/Service), port 8765, with the accounts below.
+# - the TalnoRen web-service stand-in (stubs/Service), port 8765, with the accounts below; it keeps its
+#   sessions in $state.
 # "services.sh stop" stops both. The add-in reaches them with TALNOREN_SERVICE_HOST=127.0.0.1.
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
@@ -35,7 +36,7 @@ Match User talnoren
 EOC
 /usr/sbin/sshd -f "$state/sshd_config" -E "$state/sshd.log"
 
-dotnet "$here/Service/bin/Debug/net10.0/TalnoRenService.dll" --url http://127.0.0.1:8765 --sftp-root "$TALNOREN_SFTP_ROOT" \
+dotnet "$here/Service/bin/Debug/net10.0/TalnoRenService.dll" --url http://127.0.0.1:8765 --sftp-root "$TALNOREN_SFTP_ROOT" --state "$state" \
   --account "demo@talnoren.test,motdepasse,12,34,Offre Pro,31/12/2027" \
   --account "autre@talnoren.test,secret123,56,78,Offre Découverte,30/06/2027" \
   > "$state/service.log" 2>&1 &

@@ -68,9 +68,12 @@ namespace Talnoren.Tests
                 outlook.Do("click Connexion à TalnoRen");
 
                 // Under Mono no program opens a web page: the error shows that the page was asked for.
-                Assert.Contains("at Talnoren.NativeLogin.Register", outlook.Do("press Inscription"));
-                Assert.Contains("at Talnoren.NativeLogin.Help", outlook.Do("press Aide"));
-                Assert.Contains("at Talnoren.NativeLogin.ForgetPassword", outlook.Do("press Mot de passe oublié"));
+                foreach (var link in new[] { Tuple.Create("Inscription", "Register"), Tuple.Create("Aide", "Help"), Tuple.Create("Mot de passe oublié", "ForgetPassword") })
+                {
+                    string opened = outlook.Do("press " + link.Item1);
+                    Assert.Contains("at System.Diagnostics.Process.Start", opened);
+                    Assert.Contains("at Talnoren.NativeLogin." + link.Item2, opened);
+                }
             }
         }
 

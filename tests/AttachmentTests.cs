@@ -51,29 +51,51 @@ namespace Talnoren.Tests
             }
         }
 
+        /// <summary>The stand-in Outlook run in this process, so that the add-in's drop handlers can be seen.</summary>
+        static void InOutlook(Action<OutlookHost> act)
+        {
+            var host = new OutlookHost();
+            host.Start();
+            try
+            {
+                act(host);
+            }
+            finally
+            {
+                host.Run("quit");
+            }
+        }
+
+        static List<DragDropHandler> DropHandlers()
+        {
+            return (List<DragDropHandler>)typeof(DragDropCtrl).GetField("_handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DragDropCtrl.Instance);
+        }
+
         [Fact]
-        public void AttachCommand_SignedOut_LeavesItToOutlook()
+        public void SignedOut_TheAttachCommandAndDropsAreLeftToOutlook()
         {
             string big = Outlook.NewFile("gros.bin", PastOutlooksLimit);
-            using (Outlook outlook = Outlook.SignedOut())
+            GlobalVariable.DbCtrl.Reset();
+            InOutlook(host =>
             {
-                outlook.Do("new");
-                Assert.Contains("Attachment: gros.bin (21000000 bytes)", outlook.Do("attach " + big));
-            }
+                host.Run("new");
+                Assert.Contains("Attachment: gros.bin (21000000 bytes)", host.Run("attach " + big));
+                // The mail's window is not registered: Outlook's own drop runs.
+                Inspector inspector = host.App.ActiveInspector();
+                Assert.DoesNotContain(DropHandlers(), h => h.Inspector == inspector);
+            });
         }
 
         [Fact]
         public void DroppedFiles_OnAMailBeingWritten_AreAttachedLikeChosenOnes()
         {
             GlobalVariable.DbCtrl.Reset();
-            var host = new OutlookHost();
-            host.Start();
-            try
+            new NativeLogin().LoginWith(Outlook.Email, Outlook.Password);
+            InOutlook(host =>
             {
                 host.Run("new");
                 Inspector inspector = host.App.ActiveInspector();
-                var handlers = (List<DragDropHandler>)typeof(DragDropCtrl).GetField("_handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DragDropCtrl.Instance);
-                DragDropHandler handler = handlers.Single(h => h.Inspector == inspector);
+                DragDropHandler handler = DropHandlers().Single(h => h.Inspector == inspector);
 
                 // The window hooking is Win32: the files event is raised as the drop target raises it.
                 string small = Outlook.NewFile("depose.txt", 1000);
@@ -81,12 +103,8 @@ namespace Talnoren.Tests
 
                 Assert.Equal(new[] { "depose.txt" }, ((MailItem)inspector.CurrentItem).Attachments.Cast<Attachment>().Select(a => a.FileName));
                 host.Run("close");
-                Assert.DoesNotContain(handler, handlers);
-            }
-            finally
-            {
-                host.Run("quit");
-            }
+                Assert.DoesNotContain(handler, DropHandlers());
+            });
         }
 
         [Fact]

@@ -13,11 +13,11 @@ namespace Talnoren.Tests
     {
         const string Options = "press [Accéder aux options d’envoi et suivi TalnoRen]";
 
-        /// <summary>Signed in with a 1 Mo threshold, a mail to two recipients with two 600 Ko files.</summary>
-        static Outlook MailPastTheThreshold(out string first, out string second)
+        /// <summary>Signed in with a 1 Mo threshold, a mail to two recipients with two files, of 600 Ko unless said.</summary>
+        static Outlook MailPastTheThreshold(out string first, out string second, int secondSize = 600000)
         {
             first = Outlook.NewFile("premier.bin", 600000);
-            second = Outlook.NewFile("second.bin", 600000);
+            second = Outlook.NewFile("second.bin", secondSize);
             Outlook outlook = Outlook.SignedIn(1048576);
             outlook.Do("new");
             outlook.Do("to a@exemple.test; b@exemple.test");
@@ -31,6 +31,12 @@ namespace Talnoren.Tests
         static JObject RecordedSend(string outbox)
         {
             return Outlook.Service(Regex.Match(outbox, "href=\"([^\"]+)\"").Groups[1].Value);
+        }
+
+        /// <summary>How many sends the service stand-in has recorded, from its log.</summary>
+        static int RecordedSends()
+        {
+            return Regex.Matches(File.ReadAllText("/tmp/talnoren-services/service.log"), "^envoiOutlookSftp -> 200", RegexOptions.Multiline).Count;
         }
 
         /// <summary>In the opened options, asks for encryption, then sends with the key typed twice.</summary>
@@ -52,8 +58,11 @@ namespace Talnoren.Tests
         public void WithTalnoRen_UploadsTheFilesRegistersTheSendAndPutsItsLinksAtTheTopOfTheMail()
         {
             string first, second;
-            using (Outlook outlook = MailPastTheThreshold(out first, out second))
+            // The second file is past Outlook's limit: the attach command makes it a link file.
+            using (Outlook outlook = MailPastTheThreshold(out first, out second, 21000000))
             {
+                outlook.Do("press Continuer");
+                Assert.Contains("Attachment: second-TalnoRen.bin", outlook.Do("mail"));
                 Assert.Contains("<Envoyer avec TalnoRen>", outlook.Do("send"));
                 outlook.Do("press Envoyer avec TalnoRen");
                 string preview = outlook.Do("dialog");
@@ -63,6 +72,7 @@ namespace Talnoren.Tests
                 string outbox = outlook.Do("outbox");
                 Assert.Contains("Body: <html><body><p><br>utilisateur@localhost vous a envoyé 2 fichiers par TalnoRen", outbox);
                 Assert.Contains(">premier.bin</a>", outbox);
+                Assert.Contains(">second.bin</a>", outbox);
                 Assert.Contains("<p>Bonjour</p>", outbox);
                 Assert.DoesNotContain("Attachment:", outbox);
 
@@ -128,11 +138,14 @@ namespace Talnoren.Tests
             string first, second;
             using (Outlook outlook = MailPastTheThreshold(out first, out second))
             {
+                int sends = RecordedSends();
                 outlook.Do("send");
                 outlook.Do("press Envoyer avec TalnoRen");
+                Assert.Contains("vous a envoyé 2 fichiers par TalnoRen", outlook.Do("dialog"));
                 outlook.Do("press Annuler");
 
                 Assert.Equal("", outlook.Do("outbox"));
+                Assert.Equal(sends, RecordedSends());
             }
         }
 

@@ -10,7 +10,7 @@ using AddinExpress.MSO;
 
 namespace Microsoft.Office.Interop.Outlook
 {
-    public enum OlInspectorClose { olSave = 0, olDiscard = 1, olPromptForSave = 2 }
+    public enum OlInspectorClose { olSave = 0, olDiscard = 1 }
     public enum OlItemType { olMailItem = 0 }
 
     public interface _Application
@@ -134,8 +134,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
         readonly List<Attachment> items = new List<Attachment>();
 
-        public int Count { get { return items.Count; } }
-
         /// <summary>Copies the file into the mail, as Outlook does.</summary>
         public Attachment Add(object Source)
         {
@@ -143,9 +141,6 @@ namespace Microsoft.Office.Interop.Outlook
             items.Add(attachment);
             return attachment;
         }
-
-        /// <summary>Index starts at 1.</summary>
-        public void Remove(int Index) { items.RemoveAt(Index - 1); }
 
         public IEnumerator GetEnumerator() { return new List<Attachment>(items).GetEnumerator(); }
 
@@ -176,25 +171,19 @@ namespace Microsoft.Office.Interop.Outlook
 
     public class PropertyAccessor
     {
-        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
-
-        /// <summary>Throws for a property the item does not have, as Outlook does.</summary>
+        /// <summary>
+        /// An attachment added from a file has none of the properties asked for: throws, as Outlook
+        /// does for a property the item does not have.
+        /// </summary>
         public object GetProperty(string SchemaName)
         {
-            object value;
-            if (!properties.TryGetValue(SchemaName, out value))
-                throw new System.Exception("The property \"" + SchemaName + "\" is unknown or cannot be found.");
-            return value;
+            throw new System.Exception("The property \"" + SchemaName + "\" is unknown or cannot be found.");
         }
-
-        public void SetProperty(string SchemaName, object Value) { properties[SchemaName] = Value; }
     }
 
     public class Recipients : IEnumerable
     {
         readonly List<Recipient> items = new List<Recipient>();
-
-        public int Count { get { return items.Count; } }
 
         public Recipient Add(string Name)
         {

@@ -1,17 +1,20 @@
 // Stand-in for the TalnoRen web service: a small HTTP server doing the work of the actions the add-in
 // calls. Requests are form-encoded POSTs to /<action>, the session token in the Authorization header;
 // answers are JSON, {"result": {...}}, or {"error": message} with a 4xx status.
-//   dotnet TalnoRenService.dll --url http://127.0.0.1:8765 --sftp-root DIR --account email,password,clientId,userId,offer,expiry ...
-// DIR is the SFTP server's root, where an uploaded file is checked. GET /download/<key> shows a send.
+//   dotnet TalnoRenService.dll --url http://127.0.0.1:8765 --sftp-root DIR --state STATE --account email,password,clientId,userId,offer,expiry ...
+// DIR is the SFTP server's root, where an uploaded file is checked. The sessions (token -> account) are
+// kept in STATE/sessions.json and read back at start. GET /download/<key> shows a send.
 using System.Security.Cryptography;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 
 var accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
-string url = "http://127.0.0.1:8765", sftpRoot = ".";
+string url = "http://127.0.0.1:8765", sftpRoot = ".", sessionsFile = "sessions.json";
 for (int i = 0; i + 1 < args.Length; i += 2)
 {
     if (args[i] == "--url") url = args[i + 1];
     else if (args[i] == "--sftp-root") sftpRoot = Path.GetFullPath(args[i + 1]);
+    else if (args[i] == "--state") sessionsFile = Path.Combine(args[i + 1], "sessions.json");
     else if (args[i] == "--account")
     {
         string[] f = args[i + 1].Split(',');
@@ -19,6 +22,10 @@ for (int i = 0; i + 1 < args.Length; i += 2)
     }
 }
 var sessions = new Dictionary<string, Account>();
+if (File.Exists(sessionsFile))
+    foreach (var session in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(sessionsFile))!)
+        if (accounts.TryGetValue(session.Value, out var account))
+            sessions[session.Key] = account;
 var files = new List<JsonObject>();
 var sends = new Dictionary<string, JsonObject>();
 
@@ -64,6 +71,7 @@ JsonObject Act(string action, IFormCollection form, string token)
             throw new Refusal(401, "Identifiant ou mot de passe incorrect.");
         token = Guid.NewGuid().ToString("N");
         sessions[token] = account;
+        SaveSessions();
         return new JsonObject { ["token_user"] = token, ["id_client"] = account.ClientId, ["id_user"] = account.UserId, ["offre"] = account.Offer, ["date_expiration"] = account.Expiry };
     }
     if (!sessions.TryGetValue(token, out var user))
@@ -72,6 +80,7 @@ JsonObject Act(string action, IFormCollection form, string token)
     {
         case "logout":
             sessions.Remove(token);
+            SaveSessions();
             return new JsonObject();
         case "userInformation":
             return new JsonObject { ["offre"] = user.Offer, ["date_expiration"] = user.Expiry };
@@ -81,6 +90,11 @@ JsonObject Act(string action, IFormCollection form, string token)
             return new JsonObject { ["url_dl"] = RegisterSend(user, form) };
     }
     throw new Refusal(404, "Action inconnue : " + action);
+}
+
+void SaveSessions()
+{
+    File.WriteAllText(sessionsFile, JsonSerializer.Serialize(sessions.ToDictionary(s => s.Key, s => s.Value.Email)));
 }
 
 int RegisterFile(Account user, IFormCollection form)
