@@ -733,7 +733,7 @@ namespace Talnoren
             if (Array.Exists(names, t.IsMatch))
             {
                 RegistryKey rs = rm.OpenSubKey(t.GetTerm());
-                outlookTempPath = rs.GetValue("OutlookSecureTempFolder").ToString();
+                outlookTempPath = rs.GetValue("OutlookSecureTempFolder", "").ToString();
                 rs.Close();
             }
 

@@ -78,18 +78,19 @@ namespace Talnoren
 			startInfo.EnvironmentVariables[PasswordVariable] = password ?? string.Empty;
 
 			Util.WriteLog(startInfo.FileName + " " + startInfo.Arguments, "runWithOpenssl");
-			Process process = Process.Start(startInfo);
-
-			string stdErr = process.StandardError.ReadToEnd();
-
-			// read out the buffer, otherwise it fail (pipe in full)
-			process.StandardOutput.ReadToEnd();
-
-			process.WaitForExit();
-
-			if (process.ExitCode != 0)
+			using (Process process = Process.Start(startInfo))
 			{
-				throw new Exception(stdErr);
+				string stdErr = process.StandardError.ReadToEnd();
+
+				// read out the buffer, otherwise it fail (pipe in full)
+				process.StandardOutput.ReadToEnd();
+
+				process.WaitForExit();
+
+				if (process.ExitCode != 0)
+				{
+					throw new Exception(stdErr);
+				}
 			}
 		}
 

@@ -117,11 +117,15 @@ namespace Talnoren
             string tmpSavedPath = Path.Combine(TempDirPath, __attachment.FileName);
             __attachment.SaveAsFile(tmpSavedPath);
 
-            ulong ret = LinkFileService.targetSizeFrom(tmpSavedPath);
-
-            File.Delete(tmpSavedPath);
-
-            return ret;
+            // Deleted also when the target can't be copied again from a moved or deleted original.
+            try
+            {
+                return LinkFileService.targetSizeFrom(tmpSavedPath);
+            }
+            finally
+            {
+                File.Delete(tmpSavedPath);
+            }
         }
 
         public static ulong targetSizeFrom(string __linkFilePath)

@@ -1,6 +1,8 @@
 using System;
 using System.Threading;
 using Renci.SshNet;
+using Renci.SshNet.Common;
+using Microsoft.Win32;
 using System.IO;
 
 namespace Talnoren
@@ -137,7 +139,10 @@ namespace Talnoren
                     // Computed in double, so a zero-length file gives NaN instead of throwing. For
                     // example, 512 of 2048 bytes gives 25.
                     Util.WriteLog("Upload at " + Util.c(currentUploadedBytes * 100d / currentFileSize) + " %", currentFileName);
-                    // Cleared so a later progress callback has no stream to close.
+                    // Closed also when the upload failed or was cancelled before it started, then
+                    // cleared so a later progress callback has no stream to close.
+                    if (fileStream != null)
+                        fileStream.Close();
                     fileStream = null;
                 }
                 Util.WriteLog("Upload finished to " + __remoteFilePath, currentFileName);
@@ -159,6 +164,7 @@ namespace Talnoren
                 {
                     // Created only once. Later Set calls do not reach an existing client.
                     sftp = new SftpClient(hostname, port, userName, password);
+                    sftp.HostKeyReceived += checkHostKey;
                 }
                 if (sftp.IsConnected)
                     return;
@@ -174,6 +180,22 @@ namespace Talnoren
                 if (sftp == null)
                     return;
                 sftp.Disconnect();
+            }
+        }
+
+        /// <summary>
+        /// Trusts the server only with the host key it showed at its first connection, kept in the
+        /// user's registry.
+        /// </summary>
+        void checkHostKey(object __sender, HostKeyEventArgs __e)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(GlobalVariable.SubKeyRegistry + "\\SftpHostKeys"))
+            {
+                string server = hostname + ":" + port;
+                string received = Convert.ToBase64String(__e.HostKey);
+                if (key.GetValue(server) == null)
+                    key.SetValue(server, received);
+                __e.CanTrust = received.Equals(key.GetValue(server));
             }
         }
 

@@ -794,9 +794,9 @@ namespace Talnoren {
 
         private void acceptButton_Click(object sender, EventArgs e) {
             try {
-                // Control.Visible is false whenever an ancestor is hidden. These checks therefore
-                // run only while optionLayout is expanded and the "Oui" option shows the fields.
-                if (encryptionLayout.Visible) {
+                // The choices are read from the lists, as GetSendConfigurationData reads them:
+                // Control.Visible is false whenever optionLayout is collapsed.
+                if (encryptionComboBox.SelectedItem.Equals(TrueStr)) {
                     // Checks run in order: mismatch, blank, space, then length. Only the first
                     // failure is reported.
                     if (!keyTextBox.Text.Equals(keyConfirmationTextBox.Text)) {
@@ -813,7 +813,7 @@ namespace Talnoren {
                         throw new Exception("Mot de passe de chiffrement des fichiers trop court (il doit être supérieur à 7 caractères).");
                     }
                 }
-                if (lockdownLayout.Visible) {
+                if (lockdownComboBox.SelectedItem.Equals(TrueStr)) {
                     if (!passwordTextBox.Text.Equals(passwordConfirmationTextBox.Text)) {
                         throw new Exception("Mot de passe d'envoi différent");
                     }

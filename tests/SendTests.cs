@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
+using System.Threading;
+using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -182,6 +184,65 @@ namespace Talnoren.Tests
                 outlook.Do("press OK");
                 Assert.Contains("trop court", SendEncrypted(outlook, "court", "court"));
                 Assert.Contains("<Envoyer avec TalnoRen>", outlook.Do("press OK"));
+                // The options folded away still hold the choices the send takes.
+                outlook.Do("press [Masquer les options d’envoi et suivi TalnoRen]");
+                Assert.Contains("trop court", outlook.Do("press Envoyer avec TalnoRen"));
+                outlook.Do("press OK");
+                outlook.Do(Options);
+                outlook.Do("choose encryptionComboBox Non");
+                outlook.Do("choose lockdownComboBox Oui");
+                outlook.Do("press [Masquer les options d’envoi et suivi TalnoRen]");
+                Assert.Contains("Mot de passe d'envoi vide", outlook.Do("press Envoyer avec TalnoRen"));
+            }
+        }
+
+        /// <summary>Connects the add-in's SFTP client, as the send creates it, to the stand-in server.</summary>
+        static ISFtp Connected()
+        {
+            ISFtp sftp = new NativeSftpFactory().CreateDefaultSFtp();
+            sftp.Connect();
+            return sftp;
+        }
+
+        [Fact]
+        public void Upload_CancelledBeforeItStarts_LeavesTheFileFree()
+        {
+            string file = Outlook.NewFile("annule.bin", 1000);
+            ISFtp sftp = Connected();
+            sftp.SetCancellationToken(new CancellationToken(true));
+            Assert.ThrowsAny<Exception>(() => sftp.UploadFile(file, "/upload/annule.bin"));
+            sftp.Disconnect();
+
+            using (File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+        }
+
+        static RegistryKey HostKeys()
+        {
+            return Registry.CurrentUser.CreateSubKey(GlobalVariable.SubKeyRegistry + "\\SftpHostKeys");
+        }
+
+        [Fact]
+        public void Sftp_TrustsOnlyTheHostKeyTheServerShowedAtTheFirstConnection()
+        {
+            using (RegistryKey keys = HostKeys())
+                keys.DeleteValue("127.0.0.1:2222", false);
+            Connected().Disconnect();
+            string first;
+            using (RegistryKey keys = HostKeys())
+                first = (string)keys.GetValue("127.0.0.1:2222");
+            Assert.NotNull(first);
+            Connected().Disconnect();
+
+            using (RegistryKey keys = HostKeys())
+                keys.SetValue("127.0.0.1:2222", Convert.ToBase64String(new byte[51]));
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => Connected());
+            }
+            finally
+            {
+                using (RegistryKey keys = HostKeys())
+                    keys.SetValue("127.0.0.1:2222", first);
             }
         }
     }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using Microsoft.Win32;
+using OutlookStandIn;
 using Xunit;
 
 namespace Talnoren.Tests
@@ -39,6 +41,20 @@ namespace Talnoren.Tests
                 Assert.Contains("Invitation à déposer des fichiers (visible)", ribbon);
                 Assert.Contains("Informations (visible)", ribbon);
             }
+        }
+
+        [Fact]
+        public void WithoutOutlooksSecureTempFolder_TheStoredSessionIsStillLoaded()
+        {
+            GlobalVariable.DbCtrl.Reset();
+            GlobalVariable.DbCtrl.SetToken("a-token-stored-by-an-earlier-run");
+            using (RegistryKey security = Registry.CurrentUser.CreateSubKey(OutlookHost.OutlookKey + @"\Security"))
+                security.DeleteValue("OutlookSecureTempFolder", false);
+
+            var dbCtrl = new TalnoRenDbCtrl();
+            dbCtrl.Load();
+
+            Assert.True(dbCtrl.IsSigned());
         }
 
         [Fact]
