@@ -794,8 +794,8 @@ namespace Talnoren {
 
         private void acceptButton_Click(object sender, EventArgs e) {
             try {
-                // The choices are read from the lists, as GetSendConfigurationData reads them:
-                // Control.Visible is false whenever optionLayout is collapsed.
+                // The choices are read from the lists, as GetSendConfigurationData reads them, so
+                // the checks also run while optionLayout is collapsed.
                 if (encryptionComboBox.SelectedItem.Equals(TrueStr)) {
                     // Checks run in order: mismatch, blank, space, then length. Only the first
                     // failure is reported.
