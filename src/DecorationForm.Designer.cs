@@ -59,7 +59,7 @@ namespace Talnoren
 
 		#region Event management, partial designer class
 
-		private void OnCompilerGeneratedDisposing()
+		private void DisposeComponents()
 		{
 			if (components != null)
 			{
@@ -180,7 +180,7 @@ namespace Talnoren
 			{
 				try
 				{
-					OnCompilerGeneratedDisposing();
+					DisposeComponents();
 				}
 				finally
 				{

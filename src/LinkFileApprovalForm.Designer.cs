@@ -29,7 +29,7 @@ public class LinkFileApprovalForm : UserControl
 		}
 	}
 
-	public void UpadteTexts()
+	public void UpdateTexts()
 	{
 		nextButton.Text = "Continuer";
 		cancelButton.Text = "Annuler";
@@ -38,7 +38,7 @@ public class LinkFileApprovalForm : UserControl
 		informationLabel.Text = "Le poids total de vos pièces jointes excède la limite fixée par votre messagerie (20 Mo).\nAu - delà de cette limite, les fichiers sélectionnés ont été ajoutés à votre message sous forme de raccourcis se terminant par «\u00A0" + LinkFileService.LinkFileSuffix + "\u00A0».\n\nAu moment de l’envoi, vous pourrez utiliser TalnoRen pour envoyer automatiquement l’ensemble de vos fichiers sous forme de liens de téléchargement intégrés à votre email.\u000B";
 	}
 
-	private void OnCompilerGeneratedDisposing()
+	private void DisposeComponents()
 	{
 		if ( components != null )
 			components.Dispose();
@@ -177,7 +177,7 @@ public class LinkFileApprovalForm : UserControl
 		{
 			try
 			{
-				OnCompilerGeneratedDisposing();
+				DisposeComponents();
 			}
 			finally
 			{

@@ -149,7 +149,7 @@ namespace Talnoren
             if (!isApprovalAlreadyChecked)
             {
                 var approvalDialog = new LinkFileApprovalForm();
-                approvalDialog.UpadteTexts();
+                approvalDialog.UpdateTexts();
                 lastApprovalCheckValue = Util.DecorateAndShowWithoutFooter(approvalDialog) == DialogResult.OK;
                 isApprovalAlreadyChecked = true;
             }

@@ -81,8 +81,8 @@ namespace Talnoren
                     _curRemotePath += "/" + _dirToCreate;
                     // Each level is checked from the root down so that a parent always exists
                     // before its child is created.
-                    var _remoteDirectoryEsists = sftp.Exists(_curRemotePath);
-                    if (_remoteDirectoryEsists == false)
+                    var _remoteDirectoryExists = sftp.Exists(_curRemotePath);
+                    if (_remoteDirectoryExists == false)
                     {
                         Util.WriteLog("Creating remote directory path : " + _curRemotePath, "CreateRemoteDirectoryIfNotExist");
                         sftp.CreateDirectory(_curRemotePath);
@@ -138,7 +138,7 @@ namespace Talnoren
                 {
                     // Computed in double, so a zero-length file gives NaN instead of throwing. For
                     // example, 512 of 2048 bytes gives 25.
-                    Util.WriteLog("Upload at " + Util.c(currentUploadedBytes * 100d / currentFileSize) + " %", currentFileName);
+                    Util.WriteLog("Upload at " + Util.FormatDecimal(currentUploadedBytes * 100d / currentFileSize) + " %", currentFileName);
                     // Closed also when the upload failed or was cancelled before it started, then
                     // cleared so a later progress callback has no stream to close.
                     if (fileStream != null)

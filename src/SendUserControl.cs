@@ -364,7 +364,7 @@ namespace Talnoren {
             encryptionComboBox.Name = "encryptionComboBox";
             encryptionComboBox.Size = new Size(121, 21);
             encryptionComboBox.TabIndex = 1;
-            encryptionComboBox.SelectedIndexChanged += new EventHandler(encryptlionComboBox_SelectedIndexChanged);
+            encryptionComboBox.SelectedIndexChanged += new EventHandler(encryptionComboBox_SelectedIndexChanged);
 
             // flowLayoutPanel4
             flowLayoutPanel4.Anchor = AnchorStyles.None;
@@ -779,7 +779,7 @@ namespace Talnoren {
             PerformLayout();
         }
 
-        private void encryptlionComboBox_SelectedIndexChanged(object sender, EventArgs e) {
+        private void encryptionComboBox_SelectedIndexChanged(object sender, EventArgs e) {
             encryptionLayout.Visible = encryptionComboBox.SelectedItem.Equals(TrueStr);
         }
 

@@ -60,7 +60,7 @@ namespace Talnoren
 
         public static UploadChoice PrintSendConfiguration()
         {
-            using (BracketLog PrintSendlog = new BracketLog("Talnoren::TalnoRenUploadCtrl::PrintSendConfiguration"))
+            using (BracketLog log = new BracketLog("Talnoren::TalnoRenUploadCtrl::PrintSendConfiguration"))
             {
                 UploadChoice response = UploadChoice.NEW_UPLOAD;
                 try
@@ -83,7 +83,7 @@ namespace Talnoren
 
         public void PrintFooterPreview()
         {
-            using (BracketLog PrfooterLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::PrintFooterPreview"))
+            using (BracketLog log = new BracketLog("Talnoren::TalnoRenUploadCtrl::PrintFooterPreview"))
             {
                 try
                 {
@@ -91,11 +91,11 @@ namespace Talnoren
                     var date = DateTime.Now.AddDays(cfg.SendLifetime);
 
                     string preview = getFooterTexts(Util.GetSenderEmailAddressFrom(mailItem), date.ToString("dd/MM/yyyy"), mailItem.Attachments);
-                    var pvUc = new SendConfirmationUserControl();
-                    pvUc.UpdateTexts();
-                    pvUc.SetPreviewContent(preview);
-                    Util.DecorateAndShow(pvUc);
-                    var cancel = pvUc.IsAccepted() == false;
+                    var previewCtrl = new SendConfirmationUserControl();
+                    previewCtrl.UpdateTexts();
+                    previewCtrl.SetPreviewContent(preview);
+                    Util.DecorateAndShow(previewCtrl);
+                    var cancel = previewCtrl.IsAccepted() == false;
                     if (cancel)
                     {
                         cancellationSource.Cancel();
@@ -117,7 +117,7 @@ namespace Talnoren
         /// </summary>
         public void UploadAndSend()
         {
-            using (BracketLog UploadLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::UploadAndSend"))
+            using (BracketLog log = new BracketLog("Talnoren::TalnoRenUploadCtrl::UploadAndSend"))
             {
                 SendCfgData = GlobalSendCfgData;
                 IDbCtrl dbCtrl = GlobalVariable.DbCtrl;
@@ -203,7 +203,7 @@ namespace Talnoren
 
         protected int GetUploadId(AttachmentInfo __attInfo)
         {
-            using (BracketLog GetUploadIdLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::GetUploadId"))
+            using (BracketLog log = new BracketLog("Talnoren::TalnoRenUploadCtrl::GetUploadId"))
             {
                 JObject jsonResponse;
                 Util.WriteLog(__attInfo.FileName, "FileName");
@@ -252,7 +252,7 @@ namespace Talnoren
 
         protected string GetGlobalLink()
         {
-            using (BracketLog GLinkLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::GetGlobalLink"))
+            using (BracketLog log = new BracketLog("Talnoren::TalnoRenUploadCtrl::GetGlobalLink"))
             {
                 JObject jsonResponse;
                 List<string> list_destinataires = new List<string>();
@@ -334,7 +334,7 @@ namespace Talnoren
 
         protected string getFooterTexts(string __senderAddress, string __expiredDate, Attachments __attachments)
         {
-            using (BracketLog StrFooterHtmlLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::getFooterTexts"))
+            using (BracketLog log = new BracketLog("Talnoren::TalnoRenUploadCtrl::getFooterTexts"))
             {
                 stringGenerator.Reset();
 
@@ -364,7 +364,7 @@ namespace Talnoren
 
         protected string getFooterHtmlTexts(string __senderAddress, string __expiredDate, Attachments __attachments)
         {
-            using (BracketLog StrFooterHtmlLog = new BracketLog("Talnoren::TalnoRenUploadCtrl::getFooterHtmlTexts"))
+            using (BracketLog log = new BracketLog("Talnoren::TalnoRenUploadCtrl::getFooterHtmlTexts"))
             {
                 stringGenerator.Reset();
 
@@ -385,8 +385,8 @@ namespace Talnoren
                 int count = attachmentInfoList.Values.Count;
                 string mailCtr = (count > 1) ? StaticText.MailContentFormatForSeveralAttachments : StaticText.MailContentFormatForOneAttachment;
                 string ctn = string.Format(mailCtr, count, __senderAddress, __expiredDate);
-                string tab = "<br>";
-                ctn = tab + ctn + tab;
+                string lineBreak = "<br>";
+                ctn = lineBreak + ctn + lineBreak;
                 ctn = StringGenerator.getHtmlParagraph(ctn) + stringGenerator.GenerateHtml();
 
                 //add introducer line

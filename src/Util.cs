@@ -116,11 +116,11 @@ namespace Talnoren
                 value /= 1024;
                 unit++;
             }
-            return c(value) + " " + units[unit];
+            return FormatDecimal(value) + " " + units[unit];
         }
 
         /// <summary>A number with at most two decimals, for the logs and sizes.</summary>
-        public static string c(double __value)
+        public static string FormatDecimal(double __value)
         {
             return __value.ToString("0.##");
         }
