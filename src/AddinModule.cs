@@ -561,14 +561,10 @@ namespace Talnoren
             {
                 token = Util.GetXorEncryptDecrypt(key.GetValue("Token", "").ToString(), 11);
                 username = Util.GetXorEncryptDecrypt(key.GetValue("UserName", "").ToString(), 11);
-                long tmp;
                 // Numbers are parsed as long and then cast to int.
-                tmp = long.Parse(Util.GetXorEncryptDecrypt(key.GetValue("AttachmentSizeThreshold", 10485760).ToString(), 11));
-                attachmentSizeThreshold = (int)tmp;
-                tmp = long.Parse(Util.GetXorEncryptDecrypt(key.GetValue("ClientId", 0).ToString(), 11));
-                clientId = (int)tmp;
-                tmp = long.Parse(Util.GetXorEncryptDecrypt(key.GetValue("UserId", 0).ToString(), 11));
-                userId = (int)tmp;
+                attachmentSizeThreshold = (int)long.Parse(Util.GetXorEncryptDecrypt(key.GetValue("AttachmentSizeThreshold", 10485760).ToString(), 11));
+                clientId = (int)long.Parse(Util.GetXorEncryptDecrypt(key.GetValue("ClientId", 0).ToString(), 11));
+                userId = (int)long.Parse(Util.GetXorEncryptDecrypt(key.GetValue("UserId", 0).ToString(), 11));
                 key.Close();
             }
         }
@@ -741,10 +737,9 @@ namespace Talnoren
             if (Array.Exists(names, t.IsMatch))
             {
                 RegistryKey rs = rm.OpenSubKey(t.GetTerm());
-                string param = "MaximumAttachmentSize";
                 // A missing value defaults to "-1". Any value of 0 or below leaves the link-file
                 // threshold unchanged.
-                long n = long.Parse(rs.GetValue(param, "-1").ToString());
+                long n = long.Parse(rs.GetValue("MaximumAttachmentSize", "-1").ToString());
                 if (n > 0)
                 {
                     // Outlook stores MaximumAttachmentSize in kilobytes. For example, 20480

@@ -45,7 +45,6 @@ namespace Talnoren
 			Util.WriteDebugLog("Begin", "Handle");
 			IntPtr childWindowHWND;
 			NativeMethods.CustomDropTarget customTarget;
-			int j;
 			string childWindowName;
 			List<IntPtr> subHwnds = NativeMethods.GetChildWindows(inspectorHWND);
 			for (int i = 0; i < subHwnds.Count; i++)
@@ -61,8 +60,7 @@ namespace Talnoren
 					if (childWindowName == StaticText.AttachmentsTitle)
 					{
 						// subsibling window is the window that we must use as droptarget
-						var newChildWindowHWND = subHwnds[i + 1];
-						childWindowHWND = newChildWindowHWND;
+						childWindowHWND = subHwnds[i + 1];
 					}
 					else if (childWindowName != StaticText.MessageTitle)
 					{
@@ -90,9 +88,7 @@ namespace Talnoren
 					customTarget.FilesEvent += OnFilesEvent;
 					registeredDictionary.Add(childWindowHWND, customTarget);
 
-					// checkpoint
-					j = i;
-					Util.WriteDebugLog("[" + j.ToString() + "]=" + childWindowHWND.ToString() + " -> " + childWindowName, "ChildWindowName");
+					Util.WriteDebugLog("[" + i.ToString() + "]=" + childWindowHWND.ToString() + " -> " + childWindowName, "ChildWindowName");
 				}
 				catch (System.Exception ex)
 				{

@@ -64,10 +64,7 @@ namespace Talnoren
 				throw new Exception("Openssl program not found");
 			}
 
-			string outputFilePath = _outputFilePath;
-			string inputFilePath = _inputFilePath;
-			string password = _password;
-			string arguments = "enc -aes-256-cbc -md md5 -pass env:" + PasswordVariable + " -in \"" + inputFilePath + "\" -out \"" + outputFilePath + "\"";
+			string arguments = "enc -aes-256-cbc -md md5 -pass env:" + PasswordVariable + " -in \"" + _inputFilePath + "\" -out \"" + _outputFilePath + "\"";
 
 			ProcessStartInfo startInfo = new ProcessStartInfo(OpensslFilePath, arguments);
 
@@ -75,7 +72,7 @@ namespace Talnoren
 			startInfo.RedirectStandardOutput = true;
 			startInfo.RedirectStandardError = true;
 			startInfo.CreateNoWindow = true;
-			startInfo.EnvironmentVariables[PasswordVariable] = password ?? string.Empty;
+			startInfo.EnvironmentVariables[PasswordVariable] = _password ?? string.Empty;
 
 			Util.WriteLog(startInfo.FileName + " " + startInfo.Arguments, "runWithOpenssl");
 			using (Process process = Process.Start(startInfo))

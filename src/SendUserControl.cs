@@ -141,9 +141,9 @@ namespace Talnoren {
             encryptionLayout.Visible = encryptionComboBox.SelectedIndex == 1;
             lockdownLayout.Visible = lockdownComboBox.SelectedIndex == 1;
 
-            // 0x1e is 30, so the choices run from 1 to 30. Items are appended without clearing, so
-            // a second call lists 1 to 30 twice.
-            for (int i = 1; i <= 0x1e; i++) {
+            // The choices run from 1 to 30. Items are appended without clearing, so a second call
+            // lists 1 to 30 twice.
+            for (int i = 1; i <= 30; i++) {
                 availablityComboBox.Items.Add(i);
                 sendLifetimeComboBox.Items.Add(i);
             }

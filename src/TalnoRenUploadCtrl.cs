@@ -219,15 +219,14 @@ namespace Talnoren
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.Headers.Add("Authorization", dbCtrl.GetToken());
-                SendConfigurationData cfgData = SendCfgData;
                 var requestStrBuilder = new Util.RequestParam();
                 requestStrBuilder
                     .AddParam("id_client", dbCtrl.GetClientId())
                     .AddParam("id_user", dbCtrl.GetUserId())
                     .AddParam("uploaded_file", __attInfo.RemoteFileName)
                     .AddParam("filename", outlookShortName)
-                    .AddParam("crypted", cfgData.IsFilesLocked ? 1 : 0)
-                    .AddParam("nb_jour", cfgData.Availablity)
+                    .AddParam("crypted", SendCfgData.IsFilesLocked ? 1 : 0)
+                    .AddParam("nb_jour", SendCfgData.Availablity)
                     .AddParam("checksum", __attInfo.Checksum)
                     ;
                 requestStrBuilder.RenderTo(request);
@@ -268,18 +267,17 @@ namespace Talnoren
                     list_destinataires.AddRange(Util.GetEmailListFromRecipient(recipient));
                 }
 
-                string idFiles = string.Join(";", list_idFiles.ToArray()); ;
+                string idFiles = string.Join(";", list_idFiles.ToArray());
                 string listDestinataires = string.Join(";", list_destinataires.ToArray());
 
                 var request = Util.CreateHttp(GlobalVariable.Domain + "envoiOutlookSftp");
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.Headers.Add("Authorization", GlobalVariable.DbCtrl.GetToken());
-                SendConfigurationData cfgData = SendCfgData;
-                int OptionAutoDelete = cfgData.NeedDeleteFilesAfterDownload ? 1 : 0;
-                int OptionAccuse = cfgData.NeedDowloadFeedback ? 1 : 0;
-                int LifeTime = cfgData.SendLifetime;
-                int Duration = cfgData.Availablity;
+                int OptionAutoDelete = SendCfgData.NeedDeleteFilesAfterDownload ? 1 : 0;
+                int OptionAccuse = SendCfgData.NeedDowloadFeedback ? 1 : 0;
+                int LifeTime = SendCfgData.SendLifetime;
+                int Duration = SendCfgData.Availablity;
 
                 var requestStrBuilder = new Util.RequestParam()
                     .AddParam("duree", Duration.ToString())
@@ -294,21 +292,15 @@ namespace Talnoren
                 int optCryptage = SendCfgData.IsFilesLocked ? 1 : 0;
                 requestStrBuilder.AddParam("optionCryptage", optCryptage.ToString());
 
+                if (SendCfgData.IsFilesLocked)
                 {
-                    SendConfigurationData sendCfgData = SendCfgData;
-                    if (sendCfgData.IsFilesLocked)
-                    {
-                        requestStrBuilder.AddParam("encryptPassword", sendCfgData.FilesLockKey);
-                    }
+                    requestStrBuilder.AddParam("encryptPassword", SendCfgData.FilesLockKey);
                 }
                 int optPass = SendCfgData.IsSendLocked ? 1 : 0;
                 requestStrBuilder.AddParam("optionPassword", optPass.ToString());
+                if (SendCfgData.IsSendLocked)
                 {
-                    SendConfigurationData sendCfgData = SendCfgData;
-                    if (sendCfgData.IsSendLocked)
-                    {
-                        requestStrBuilder.AddParam("password", sendCfgData.SendLockKey);
-                    }
+                    requestStrBuilder.AddParam("password", SendCfgData.SendLockKey);
                 }
 
                 requestStrBuilder.RenderTo(request);
